@@ -26,6 +26,7 @@ namespace Plugin.LogEventSinks
 
             switch (logEvent.Level)
             {
+                case LogEventLevel.Fatal:
                 case LogEventLevel.Error:
                     if(logEvent.Exception != null)
                         PluginContext.Log.Error(message, logEvent.Exception);
@@ -35,8 +36,7 @@ namespace Plugin.LogEventSinks
                 case LogEventLevel.Information:
                     PluginContext.Log.Info(message);
                     break;
-                // Verbose, Debug, Warning and Fatal all fall through to Warn, so Fatal events are
-                // not logged as errors.
+                // Verbose, Debug and Warning all fall through to Warn.
                 default:
                     PluginContext.Log.Warn(message);
                     break;

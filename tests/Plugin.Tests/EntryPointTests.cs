@@ -79,7 +79,7 @@ namespace Plugin.Tests
 
             Assert.Equal(new (string, string, Exception)[]
             {
-                ("Error", "E 1", error), ("Error", "E 2", null), ("Info", "I 3", null), ("Warn", "W 4", null), ("Warn", "F 5", null),
+                ("Error", "E 1", error), ("Error", "E 2", null), ("Info", "I 3", null), ("Warn", "W 4", null), ("Error", "F 5", null),
             }, log);
         }
 
